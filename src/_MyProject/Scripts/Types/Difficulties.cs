@@ -1,0 +1,10 @@
+namespace Game.Scripts
+{
+    public enum Difficulties
+    {
+        None,
+        Easy,
+        Normal,
+        Hard
+    }
+}

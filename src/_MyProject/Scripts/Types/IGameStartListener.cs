@@ -1,0 +1,7 @@
+namespace Game.Scripts
+{
+    public interface IGameStartListener
+    {
+        void Init();
+    }
+}
