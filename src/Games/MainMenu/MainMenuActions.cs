@@ -23,6 +23,8 @@ public class MainMenuActions : MonoBehaviour
     }
 
     public void StartLastCheckPoint() {
+        if (PlayerPrefs.HasKey("LastCheckPoint"))
+            SceneManager.LoadScene(PlayerPrefs.GetInt("LastCheckPoint"));
     }
 
     public void ExitGame() {

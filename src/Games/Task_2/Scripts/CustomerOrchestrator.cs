@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Data;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
 
 namespace Game.Scripts {
@@ -40,6 +40,7 @@ namespace Game.Scripts {
 
         public void Init() {
             _timer = FindObjectOfType<Timer>();
+            PlayerPrefs.SetInt("LastCheckPoint", SceneManager.GetActiveScene().buildIndex);
 
             ChooseRecipe();
             SpawnCustomer();
