@@ -87,7 +87,7 @@ public class JobsTests : IDisposable
         Assert.True(dropdown.captionText == "1920x1080" && Screen.fullScreen);
         dropdown.value = 0;
         Find<Settings>().SetFullscreen(false);
-        Assert.True(Screen.currentResolution.height == 720 && !Screen.fullScreen);
+        Assert.True(Screen.currentResolution.Equals(Screen.resolutions[0]) && !Screen.fullScreen);
     }
 
     [Fact]
@@ -99,7 +99,7 @@ public class JobsTests : IDisposable
         Find<Settings>().SaveSettings();
         Screen.SetResolution(1920, 1080, true);
         Load(0, 3.1f);
-        Assert.True(Screen.currentResolution.height == 900 && !Screen.fullScreen);
+        Assert.True(Screen.currentResolution.Equals(Screen.resolutions[1]) && !Screen.fullScreen);
     }
 
     [Fact]
@@ -230,7 +230,8 @@ public class JobsTests : IDisposable
         var missed = Drop(-2, 2);
         Program.Run(0.5f);
         var second = Drop(0, 0);
-        Program.Run(0.5f);
+        Program.Run(0.25f);
+        Assert.True(second.IsStacked); // by the top of the stack, before the pan would catch it
         Find<BurgerStack>().AddIngredient(null);
         Find<BurgerStack>().AddIngredient(first);
         Mouse.current.delta.value = new Vector2(100, 0);
