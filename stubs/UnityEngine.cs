@@ -156,7 +156,7 @@ public static class Engine
     internal static readonly List<GameObject> destroyed = new List<GameObject>();
     static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
 
-    public static List<GameObject> Tree(GameObject go) =>
+    internal static List<GameObject> Tree(GameObject go) =>
         go.transform.children.SelectMany(child => Tree(child.gameObject)).Prepend(go).ToList();
 
     // Takes a template out of the scene.
