@@ -197,7 +197,6 @@ public static class Engine
     internal static void Load(Action build)
     {
         objects.Where(g => g.transform.parent == null).ToList().ForEach(Remove);
-        objects.Clear();
         destroyed.Clear();
         DOTween.tweens.Clear();
         _touching.Clear();
