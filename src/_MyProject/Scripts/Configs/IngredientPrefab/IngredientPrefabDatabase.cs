@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Game.Scripts
@@ -27,23 +26,5 @@ namespace Game.Scripts
         public BurgerIngredientType Type;
         public GameObject Prefab;
         public Sprite   Icon;
-    }
-
-    [CreateAssetMenu(fileName = "IngredientPrefabDatabase",    menuName = "Game/Ingredient Prefab Database")]
-    public class BurgerRecipesDatabase : ScriptableObject
-    {
-        public List<BurgerRecipe> _recipes = new List<BurgerRecipe>();
-    }
-    
-    [CreateAssetMenu(fileName = "Ingredient", menuName = "Game/Ingredient")]
-    public class Ingredient : ScriptableObject
-    {
-        public IngredientPrefabEntry Ingredients;
-    }
-
-    [CreateAssetMenu(fileName = "Ingredients DataBase", menuName = "Game/Ingredient DataBase")]
-    public class IngredientsDataBase : ScriptableObject
-    {
-        public List<Ingredient> Ingredients;
     }
 }
