@@ -34,9 +34,9 @@ public class MenuRotater : MonoBehaviour
 
         _menuTween?.Kill();
         _isRotate = !_isRotate;
-        var _targetRotation = _initialRotation + _openRotation;
+        var targetRotation = _initialRotation + _openRotation;
         _menuTween = DOTween.Sequence()
-            .Append(transform.DOLocalRotate(_targetRotation, _duration / 2).SetEase(Ease.InOutQuad))
+            .Append(transform.DOLocalRotate(targetRotation, _duration / 2).SetEase(Ease.InOutQuad))
             .AppendCallback(() => {
                 mainPanel.SetActive(!_isRotate);
                 settingsPanel.SetActive(_isRotate);

@@ -35,9 +35,9 @@ public class Settings : MonoBehaviour
         LoadSettings(CurrentResolutionIndex);
     }
 
-    public void SetFullscreen(bool isFullscrene) {
+    public void SetFullscreen(bool isFullscreen) {
         //переключение полноэкранного режима
-        Screen.fullScreen = isFullscrene;
+        Screen.fullScreen = isFullscreen;
     }
 
     public void SetResolution(int resolutionIndex) {

@@ -5,23 +5,23 @@ public class IngredientMover : MonoBehaviour {
     [SerializeField] 
     private float _moveSpeed = 10f;
 
-    private Tween _indredientTween;
+    private Tween _ingredientTween;
 
     private void OnEnable() {
-        _indredientTween = transform
-            .DOMoveY(-1000f, (_moveSpeed))
+        _ingredientTween = transform
+            .DOMoveY(-1000f, _moveSpeed)
             .SetSpeedBased()
             .SetEase(Ease.Linear)
             .SetRelative();
     }
 
     public void StopMove() {
-        if (_indredientTween != null && _indredientTween.IsActive())
-            _indredientTween.Kill();
+        if (_ingredientTween != null && _ingredientTween.IsActive())
+            _ingredientTween.Kill();
     }
 
     private void OnDisable() {
-        if (_indredientTween != null && _indredientTween.IsActive())
-            _indredientTween.Kill();
+        if (_ingredientTween != null && _ingredientTween.IsActive())
+            _ingredientTween.Kill();
     }
 }
