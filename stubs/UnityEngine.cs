@@ -70,7 +70,6 @@ public class GameObject : Object
 
     public bool activeSelf { get; private set; } = true;
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-    public GameObject gameObject => this;
 
     public Component AddComponent(Type type)
     {

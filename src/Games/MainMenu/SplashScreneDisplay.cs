@@ -21,6 +21,6 @@ public class SplashScreneDisplay : MonoBehaviour
         _menuActivator.SetActive(true);
         _splashPanel.SetActive(false);
 
-        Destroy(_splashPanel.gameObject);
+        Destroy(_splashPanel);
     }
 }

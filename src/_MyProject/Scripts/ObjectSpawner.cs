@@ -48,7 +48,7 @@ namespace Game.Scripts
             
             _currentTime -= Time.deltaTime;
 
-            if (!(_currentTime <= 0f))
+            if (_currentTime > 0f)
                 return;
             
             Spawn();
