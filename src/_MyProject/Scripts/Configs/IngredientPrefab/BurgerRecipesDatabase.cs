@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Game.Scripts
 {
-    [CreateAssetMenu(fileName = "IngredientPrefabDatabase",    menuName = "Game/Ingredient Prefab Database")]
+    [CreateAssetMenu(fileName = "BurgerRecipesDatabase",    menuName = "Game/Burger Recipes Database")]
     public class BurgerRecipesDatabase : ScriptableObject
     {
         public List<BurgerRecipe> _recipes = new List<BurgerRecipe>();
